@@ -20,14 +20,14 @@ namespace MotorScripts
             decimal moveToPosition = 0;
             DeviceManagerCLI.BuildDeviceList();
             List<string> kcubeDeviceList = DeviceManagerCLI.GetDeviceList(KCubeDCServo.DevicePrefix);
-            List<string> devices = DeviceManagerCLI.GetDeviceList(TCubeDCServo.DevicePrefix);
+            List<string> tcubeDeviceList = DeviceManagerCLI.GetDeviceList(TCubeDCServo.DevicePrefix);
             for (int i = 0; i < kcubeDeviceList.Count(); ++i)
             {
                 Console.WriteLine("Device found with serial {0}", kcubeDeviceList[i]);
             }
-            for (int i = 0; i < devices.Count(); ++i)
+            for (int i = 0; i < tcubeDeviceList.Count(); ++i)
             {
-                Console.WriteLine("Device found with serial {0}", devices[i]);
+                Console.WriteLine("Device found with serial {0}", tcubeDeviceList[i]);
             }
             Console.WriteLine("Connecting");
             var tCube = TCubeDCServo.CreateTCubeDCServo(tcubeSerialNo);
