@@ -50,7 +50,7 @@ namespace MotorScripts
                 if (moveToPosition < 0)
                 {
                     motorDirection = MotorDirection.Backward;
-                    moveToPosition = moveToPosition * (new decimal(-1.0));
+                    moveToPosition = -moveToPosition;
                 }
                 else
                 {
